@@ -8,7 +8,7 @@ using UnityEngine;
 
 public static class host {
 	public static List<GameObject> scene = new List<GameObject>();
-	public static float clock;
+	static float clock;
 	static Dictionary<int, string> buttons = new Dictionary<int, string> { { 2, "pause" }, { 3, "resume" }, { 4, "restart" }, { 5, "menu" }, { 33, "menu" }, { 34, "retry" }, { 35, "next" } };
 
 	public static GameObject Find(string name) => scene.FirstOrDefault(o => o.name == name);
