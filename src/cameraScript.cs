@@ -245,7 +245,8 @@ public class cameraScript : MonoBehaviour {
 		
 		// Not offered once the round is lost, so the game-over screen cannot be paused away.
 		if (!gmeOverBool && GUI.Button(new Rect(20f, 650f, 90f, 107f), "", myskin.customStyles[2])  ) {
-			Time.timeScale=0.0f;
+			// A second press, while paused, resumes.
+			Time.timeScale=gamePauseButton?1.0f:0.0f;
 			print("pause button ad");
 			AdsManager.Instance.ShowStartApp();
 			gamePauseButton=!gamePauseButton;
@@ -278,14 +279,14 @@ public class cameraScript : MonoBehaviour {
 		if (GameTime <= 1) {
 			gmeOverBool=true;
 			Time.timeScale=0.0f;
-			// OnGUI runs several times a frame, so this flag keeps the ad to one per scene load.
+			// OnGUI runs several times a frame, so this flag keeps the ad and the sound to one per scene load.
 			if(!isGameOverAd){
 				isGameOverAd=true;
 				Debug.Log("level fail ad");
 				AdsManager.Instance.ShowHeyzappadd();
-			}
-			if(PlayerPrefs.GetInt("sound")==0){
-				GetComponent<AudioSource>().PlayOneShot(levelFailure);
+				if(PlayerPrefs.GetInt("sound")==0){
+					GetComponent<AudioSource>().PlayOneShot(levelFailure);
+				}
 			}
 		}
 		
@@ -430,7 +431,7 @@ public class cameraScript : MonoBehaviour {
 		posCheck1 -= currentRotation * Vector3.forward * distance;
 
 		// Set the height of the camera
-		posCheck1.y=wantedHeight;
+		posCheck1.y=currentHeight;
 		transform.position=posCheck1;
 		// Always look at the target
 		transform.LookAt (target);

@@ -84,6 +84,10 @@ public class gameTests {
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(new[] { "LevelPausedTexture", "resume", "restart", "menu" }, GUI.drawn.Skip(8));
 		Assert.Equal(1, Count("ad: ShowStartApp"));
+		Run("click 60 700");
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(cameraScript.gamePauseButton);
+		Run("click 60 700");
 		Run("click 975 498");
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(cameraScript.gamePauseButton);
@@ -109,7 +113,7 @@ public class gameTests {
 		Assert.False(cameraScript.gamePauseButton);
 		Assert.Equal(new[] { "blackPati", "gmeOverTexture", "menu", "retry" }, GUI.drawn.Skip(6));
 		Assert.Equal(1, Count("ad: ShowHeyzappadd"));
-		Assert.True(Count("sound: levelFailure") > 0);
+		Assert.Equal(1, Count("sound: levelFailure"));
 		Run("click 700 490");
 		Assert.Equal(5, Application.loadedLevel);
 		Run("wait 118.5");
