@@ -35,8 +35,8 @@ public class cameraScript : MonoBehaviour {
 	/// <summary>
 	/// Built once from the screen width at load, so it does not follow later resolution changes.
 	/// </summary>
-	Rect rect = new Rect(Screen.width - 200,0, 200, 200);
-	Rect ntCntn;
+	Rect shotCorner = new Rect(Screen.width - 200,0, 200, 200);
+	Rect dragArea;
 	public GUISkin myskin;
 	
 	public static bool gamePauseButton;
@@ -61,7 +61,7 @@ public class cameraScript : MonoBehaviour {
 	void Start () {
 		isGameOverAd=false;
 	 	// Left three quarters of the screen; rotation drags only count inside it.
-	 	ntCntn = new Rect(0, 0, (Screen.width * .75f), Screen.height);
+	 	dragArea = new Rect(0, 0, (Screen.width * .75f), Screen.height);
 		movment=false;
 		blockMyCurser=false;
 		nextLevel.loadNextLevel=0;
@@ -425,14 +425,14 @@ public class cameraScript : MonoBehaviour {
 
 		// Set the position of the camera on the x-z plane to:
 		// distance meters behind the target
-		Vector3 posCheck1 = target.position;
+		Vector3 cameraPosition = target.position;
 		// Places the camera distance units behind the ball along its current yaw, so drags that
 		// change the yaw swing it around the ball.
-		posCheck1 -= currentRotation * Vector3.forward * distance;
+		cameraPosition -= currentRotation * Vector3.forward * distance;
 
 		// Set the height of the camera
-		posCheck1.y=currentHeight;
-		transform.position=posCheck1;
+		cameraPosition.y=currentHeight;
+		transform.position=cameraPosition;
 		// Always look at the target
 		transform.LookAt (target);
 		if(shooterScript.resetGame){
@@ -440,7 +440,7 @@ public class cameraScript : MonoBehaviour {
 		}
 		
 			// Top-right 200x200 pixels (mouse origin bottom-left) is kept clear of camera drags.
-			if (rect.Contains(Input.mousePosition)){
+			if (shotCorner.Contains(Input.mousePosition)){
 				handler=true;
 				blockMyCurser=true;
 			}else{
@@ -453,7 +453,7 @@ public class cameraScript : MonoBehaviour {
 			if(Input.touchCount>=1&&!movment&&!blockMyCurser){
 				// Turn speed is twice the horizontal mouse delta; the pointer turns by the same
 				// amount so it stays lined up with the camera.
-				if ( Input.GetTouch(0).phase == TouchPhase.Moved &&  ntCntn.Contains(Input.mousePosition)){
+				if ( Input.GetTouch(0).phase == TouchPhase.Moved &&  dragArea.Contains(Input.mousePosition)){
 					transform.RotateAround(target.position,Vector3.up, Input.GetAxis ("Mouse X") * 2);
 					tempPointer.transform.RotateAround(target.position,Vector3.up, Input.GetAxis ("Mouse X") * 2);
 					Debug.Log("down");
