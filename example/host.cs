@@ -32,7 +32,7 @@ public static class host {
 		shooterScript shooter = Add("shooter").AddComponent<shooterScript>();
 		cameraScript cam = Add("camera").AddComponent<cameraScript>();
 		cam.gameObject.AddComponent<AudioSource>();
-		cam.transform.position = new Vector3(0, 5, -12);
+		cam.transform.position = new Vector3(0, cam.height, -cam.distance);
 		Add("hole").AddComponent<nextLevel>();
 		Add("gameover").AddComponent<gameover>();
 		cam.target = ball.transform;
