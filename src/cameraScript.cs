@@ -342,11 +342,11 @@ public class cameraScript : MonoBehaviour {
 				Application.LoadLevel("mainMenu");
 				mainMenu.ScreenNo=0;
 				// Unlock key is the scene index plus 2, written as "on".
-				PlayerPrefs.SetString(""+(Application.loadedLevel+2)+"",""+("on"));
+				PlayerPrefs.SetString(""+(Application.loadedLevel+2),"on");
 			}
 			if (GUI.Button(new Rect(508.0f, 450.0f, 281f, 62f), "", myskin.customStyles[34])  ) {
 				Application.LoadLevel(Application.loadedLevel);
-				PlayerPrefs.SetString(""+(Application.loadedLevel+2)+"",""+("on"));
+				PlayerPrefs.SetString(""+(Application.loadedLevel+2),"on");
 				}
 			if (GUI.Button(new Rect(885.0f, 438.0f, 184f, 62f), "", myskin.customStyles[35])  ) {
 				// Scene 20 is the last level, so Next goes back to the menu.
@@ -356,7 +356,7 @@ public class cameraScript : MonoBehaviour {
 				}else{
 					Application.LoadLevel(Application.loadedLevel+1);
 				}
-				PlayerPrefs.SetString(""+(Application.loadedLevel+2)+"",""+("on"));
+				PlayerPrefs.SetString(""+(Application.loadedLevel+2),"on");
 				}
 			
 			
