@@ -439,7 +439,7 @@ public class cameraScript : MonoBehaviour {
 			Debug.Log("Reset");
 		}
 		
-			// Top-right 200x200 pixels (mouse origin bottom-left) is kept clear of camera drags.
+			// Bottom-right 200x200 pixels (mouse origin bottom-left) is kept clear of camera drags.
 			if (shotCorner.Contains(Input.mousePosition)){
 				handler=true;
 				blockMyCurser=true;
